@@ -1,0 +1,8 @@
+using UnityEngine;
+
+namespace ZENVOVIK
+{
+	public class OutfitController : MonoBehaviour
+	{
+	}
+}
