@@ -87,18 +87,17 @@ namespace Example
 					break;
 
 				case "pref":
-					string[] pref = words[1].Split(' ', 2);
-					if (int.TryParse(pref[1], out int number))
+					if (int.TryParse(words[2], out int number))
 					{
-						PlayerPrefs.SetInt(pref[0], number);
+						PlayerPrefs.SetInt(words[1], number);
 					}
-					else if (float.TryParse(pref[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float real))
+					else if (float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float real))
 					{
-						PlayerPrefs.SetFloat(pref[0], real);
+						PlayerPrefs.SetFloat(words[1], real);
 					}
 					else
 					{
-						PlayerPrefs.SetString(pref[0], pref[1]);
+						PlayerPrefs.SetString(words[1], words[2]);
 					}
 					break;
 

@@ -86,8 +86,8 @@ namespace Example
 			InputManager input = managers.AddComponent<InputManager>();
 			Transform buttons = Make("InteractionButtons", canvas.transform, Vector3.zero).transform;
 			Transform subButtons = Make("SubInteractionButtons", canvas.transform, Vector3.zero).transform;
-			Set(input, "m_InteractionButtons", Array.ConvertAll(Enum.GetNames<InteractionButtonType>(), button => Make(button, buttons, Vector3.zero, "UI", false)));
-			Set(input, "m_SubInteractionButtons", Array.ConvertAll(Enum.GetNames<InteractionType>(), button => Make(button, subButtons, Vector3.zero, "UI", false)));
+			Set(input, "m_InteractionButtons", Array.ConvertAll(Enum.GetNames<InteractionButtonType>(), button => Make(button + "Button", buttons, Vector3.zero, "UI", false)));
+			Set(input, "m_SubInteractionButtons", Array.ConvertAll(Enum.GetNames<InteractionType>(), button => Make(button + "Button", subButtons, Vector3.zero, "UI", false)));
 			input.goToDanceBarButton = Make("GoToDanceBarButton", canvas.transform, Vector3.zero, "UI");
 
 			WeaponManager weapons = managers.AddComponent<WeaponManager>();
@@ -97,7 +97,7 @@ namespace Example
 			MakeWeapon(weapons.weaponsPrefab, WeaponType.Bazooka, 2.0f, 100, 20);
 			weapons.ManualWeaponPrefab = EngineLoop.Prefab("ManualWeapon");
 			weapons.ManualWeaponPrefab.AddComponent<Rigidbody>().isKinematic = true;
-			Box(weapons.ManualWeaponPrefab, Vector3.zero, Vector3.one, true).enabled = false;
+			Box(weapons.ManualWeaponPrefab, Vector3.zero, new Vector3(2, 2, 2), true).enabled = false;
 			weapons.ManualWeaponPrefab.AddComponent<PedestrianKiller>();
 			weapons.handSprite = new Sprite { name = "HandSprite" };
 			weapons.gunImage = Make("GunImage", canvas.transform, Vector3.zero).AddComponent<Image>();
@@ -207,7 +207,7 @@ namespace Example
 				Make("Generic", g.transform, Vector3.zero);
 				Make("Weapons", g.transform, new Vector3(0.3f, 1.3f, 0.4f));
 				GameObject bat = Make("BaseBallBat", g.transform, new Vector3(0, 1, 0.7f));
-				Box(bat, Vector3.zero, new Vector3(0.3f, 0.3f, 1), true);
+				Box(bat, Vector3.zero, new Vector3(0.3f, 0.3f, 1), true).enabled = false;
 				PedestrianKiller batKiller = bat.AddComponent<PedestrianKiller>();
 				batKiller.damage = 25;
 				Set(pedestrian, "m_BaseBallBat", bat);

@@ -32,7 +32,7 @@ namespace UnityEngine.AI
 		{
 			Vector3 way = Flat(m_Destination - transform.position);
 			float distance = way.magnitude;
-			if (m_HasPath && distance > stoppingDistance)
+			if (m_HasPath && distance > stoppingDistance && speed > 0)
 			{
 				transform.rotation = Quaternion.LookRotation(way);
 				transform.position += way / distance * System.Math.Min(speed * Time.deltaTime, distance - stoppingDistance);

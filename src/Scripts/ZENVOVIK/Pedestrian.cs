@@ -300,7 +300,7 @@ namespace ZENVOVIK
 				pedState = cPedState.idle;
 				if (Hit(transform.position, 5, 1000, true, true, false, false, "Suicide"))
 				{
-					PlayAudio(AudioType.FallFromBuilding);
+					m_PedestrianSound.PlayAudio(AudioType.FallFromBuilding);
 					m_IsSuicide = false;
 				}
 			}
