@@ -290,6 +290,7 @@ namespace Tests
 			Do("frames 2", "call player EnterDanceBarOnWatchVideo", "frames 5");
 			Assert.Equal(Pedestrian.cPedState.dancing, Ped("dancer2").pedState);
 			Assert.InRange(Anim(Ped("dancer2")).GetFloat("RandomDance"), 0, 17);
+			Assert.True(Anim(Ped("dancer")).GetFloat("RandomDance") + Anim(Ped("dancer2")).GetFloat("RandomDance") > 0);
 			Place("player", 100, 104);
 			Do("frames 60");
 			Assert.Equal(Pedestrian.cPedState.idle, Ped("dancer").pedState);
