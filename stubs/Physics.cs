@@ -125,9 +125,11 @@ namespace UnityEngine
 					}
 				}
 			}
+			//as in Unity, a collider that is disabled, deactivated or destroyed leaves without an Exit
+			var live = new HashSet<Collider>(colliders);
 			foreach ((Collider a, Collider b) in s_Meeting)
 			{
-				if (!meeting.Contains((a, b)) && a && b)
+				if (!meeting.Contains((a, b)) && live.Contains(a) && live.Contains(b))
 				{
 					Tell(a, b, "Exit");
 				}
