@@ -84,6 +84,11 @@ namespace UnityEngine
 		internal static void Step()
 		{
 			List<Collider> colliders = EngineLoop.Live<Collider>();
+			var bodies = new Dictionary<Collider, Rigidbody>();
+			foreach (Collider collider in colliders)
+			{
+				bodies[collider] = collider.attachedRigidbody;
+			}
 			foreach (Rigidbody body in EngineLoop.Live<Rigidbody>())
 			{
 				if (!body.isKinematic)
@@ -95,11 +100,11 @@ namespace UnityEngine
 					body.transform.position += body.velocity * Time.deltaTime;
 					foreach (Collider own in colliders)
 					{
-						if (!own.isTrigger && own.attachedRigidbody == body)
+						if (!own.isTrigger && bodies[own] == body)
 						{
 							foreach (Collider other in colliders)
 							{
-								if (!other.isTrigger && other.attachedRigidbody != body)
+								if (!other.isTrigger && bodies[other] != body)
 								{
 									PushOut(body, own, other);
 								}
@@ -116,8 +121,8 @@ namespace UnityEngine
 				{
 					Collider a = colliders[i].m_Id < colliders[j].m_Id ? colliders[i] : colliders[j];
 					Collider b = a == colliders[i] ? colliders[j] : colliders[i];
-					Rigidbody aBody = a.attachedRigidbody;
-					Rigidbody bBody = b.attachedRigidbody;
+					Rigidbody aBody = bodies[a];
+					Rigidbody bBody = bodies[b];
 					if ((aBody || bBody) && aBody != bBody && Overlap(a, b, out _, out _) > -ContactOffset)
 					{
 						meeting.Add((a, b));
