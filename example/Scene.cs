@@ -125,7 +125,7 @@ namespace Example
 			weapon.bulletPrefab = EngineLoop.Prefab(type + "Bullet");
 			weapon.bulletPrefab.tag = "Bullet";
 			weapon.bulletPrefab.AddComponent<Rigidbody>().useGravity = false;
-			Box(weapon.bulletPrefab, Vector3.zero, new Vector3(0.2f, 0.2f, 0.2f), true);
+			Box(weapon.bulletPrefab, Vector3.zero, new Vector3(0.5f, 0.5f, 0.5f), true);
 			PedestrianKiller killer = weapon.bulletPrefab.AddComponent<PedestrianKiller>();
 			killer.damage = damage;
 			killer.speed = speed;

@@ -220,11 +220,12 @@ namespace Tests
 
 			Place("woman", -30, 0);
 			Place("player", 0, 0);
-			Place("police", 10, 0);
+			Place("police", 20, -20);
+			float life = Player.life;
 			Do("call police TurnToKillingState", "frames 100");
-			Near(-90, Yaw(Ped("police").transform), 2);
+			Near(-45, Yaw(Ped("police").transform), 2);
 			Assert.InRange(Count("RifleBullet"), 9, 11);
-			Assert.True(Player.life < 100);
+			Assert.True(Player.life < life);
 		}
 
 		[Fact]
