@@ -204,7 +204,7 @@ namespace UnityEngine
 			}
 		}
 
-		//hits triggers too, but never a collider that holds the origin
+		//skips triggers, as Unity does with "Queries Hit Triggers" turned off, and never hits a collider that holds the origin
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity)
 		{
 			hitInfo = new RaycastHit();
@@ -231,7 +231,7 @@ namespace UnityEngine
 						exit = Math.Min(exit, Math.Max(t1, t2));
 					}
 				}
-				if (!inside && enter <= exit && enter <= nearest)
+				if (!collider.isTrigger && !inside && enter <= exit && enter <= nearest)
 				{
 					nearest = enter;
 					hitInfo = new RaycastHit { collider = collider, distance = enter, point = origin + d * enter };

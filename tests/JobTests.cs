@@ -296,8 +296,9 @@ namespace Tests
 			Do("frames 60");
 			Assert.Equal(Pedestrian.cPedState.idle, Ped("dancer").pedState);
 			Near(180, Mathf.Abs(Yaw(Ped("dancer").transform)), 5);
-			Do("press Slap", "frames 2", "release Slap", "frames 5");
+			Do("press Slap", "frames 2", "release Slap", "frames 50");
 			Assert.Equal(Pedestrian.cAIState.killing, Ped("dancer").AIState);
+			Assert.Equal(99, Ped("dancer").life);
 			Assert.Contains(Ped("dancer").actualAnimationName, ATTACKS);
 		}
 
