@@ -62,7 +62,7 @@ namespace Tests
 		[Fact]
 		public void WeaponCycleSkipsLockedWeaponsThenHands()
 		{
-			Unlock("1,0,1,0");
+			Unlock("1,0,1");
 			Do("frames 2");
 			foreach (string expected in new[] { "Rifle", "Bazooka" })
 			{

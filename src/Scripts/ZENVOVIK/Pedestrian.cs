@@ -2529,7 +2529,7 @@ namespace ZENVOVIK
 						{
 							actualWeaponIndex++;
 
-							if (ConfigSaver.CONFIG_SAVER.parameters.listOfUnlockedWeapons[actualWeaponIndex] == 1)
+							if (actualWeaponIndex < weaponList.Count && ConfigSaver.CONFIG_SAVER.parameters.listOfUnlockedWeapons[actualWeaponIndex] == 1)
 							{
 								newIndex = false;
 								haveFoundNewWeapon = true;
