@@ -89,6 +89,10 @@ namespace Tests
 			Place("walker", 30, -30);
 			Do("frames 60");
 			Place("woman", 0, 2, 180);
+			Do("frames 3", "press MiddleFinger", "frames 3", "release MiddleFinger", "frames 30", "axis Joystick_Vertical -0.6", "frames 30", "axis Joystick_Vertical 0", "frames 80");
+			Assert.Equal(Pedestrian.cAIState.peace, Ped("woman").AIState);
+			Place("player", 0, 0);
+			Place("woman", 0, 2, 180);
 			Do("frames 3", "press MiddleFinger", "frames 3", "release MiddleFinger");
 			Assert.Equal("FingerWithGun", Player.actualAnimationName);
 			Do("frames 110");

@@ -1799,27 +1799,30 @@ namespace ZENVOVIK
 
 		private void ChangeAIState()
 		{
-			switch (m_AIPedestrian.visualType)
+			if (m_AIPedestrian != null)
 			{
-				case cVisualType.danceBarFemale:
-				case cVisualType.danceBarMale:
-					m_AIPedestrian.AIState = cAIState.killing;
-					m_AIPedestrian = null;
-					break;
-
-				case cVisualType.male:
-				case cVisualType.female:
-					float chance = UnityEngine.Random.Range(0, 100);
-					if (chance < 50)
-					{
+				switch (m_AIPedestrian.visualType)
+				{
+					case cVisualType.danceBarFemale:
+					case cVisualType.danceBarMale:
 						m_AIPedestrian.AIState = cAIState.killing;
-					}
-					else
-					{
-						m_AIPedestrian.triyingToScape = true;
-					}
-					m_AIPedestrian = null;
-					break;
+						m_AIPedestrian = null;
+						break;
+
+					case cVisualType.male:
+					case cVisualType.female:
+						float chance = UnityEngine.Random.Range(0, 100);
+						if (chance < 50)
+						{
+							m_AIPedestrian.AIState = cAIState.killing;
+						}
+						else
+						{
+							m_AIPedestrian.triyingToScape = true;
+						}
+						m_AIPedestrian = null;
+						break;
+				}
 			}
 		}
 
