@@ -218,8 +218,6 @@ namespace ZENVOVIK
 			shooting
 		}
 
-		private static Dictionary<string, int> cm;
-
 		public enum cVisualType
 		{
 			male,
