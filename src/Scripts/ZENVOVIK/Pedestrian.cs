@@ -382,7 +382,7 @@ namespace ZENVOVIK
 					if (Weapons)
 					{
 						//cloning weapon manager prefab for weapons but only for main character, since it's using the entire list of weapons
-						GameObject g = (GameObject)Instantiate(WeaponManager.WEAPON_MANAGER.weaponsPrefab);
+						GameObject g = Instantiate(WeaponManager.WEAPON_MANAGER.weaponsPrefab);
 						g.transform.parent = Weapons;
 						g.transform.localScale = Vector3.one;
 						g.transform.localPosition = Vector3.zero;
@@ -466,7 +466,7 @@ namespace ZENVOVIK
 
 					if (leftHand)
 					{
-						GameObject ManualWeapon = (GameObject)Instantiate(WeaponManager.WEAPON_MANAGER.ManualWeaponPrefab);
+						GameObject ManualWeapon = Instantiate(WeaponManager.WEAPON_MANAGER.ManualWeaponPrefab);
 						ManualWeapon.name = "ManualWeapon";
 						ManualWeapon.transform.parent = leftHand.transform;
 						ManualWeapon.transform.localPosition = Vector3.zero;
@@ -503,7 +503,7 @@ namespace ZENVOVIK
 					}
 					if (rightHand)
 					{
-						GameObject ManualWeaponSecondary = (GameObject)Instantiate(WeaponManager.WEAPON_MANAGER.ManualWeaponPrefab);
+						GameObject ManualWeaponSecondary = Instantiate(WeaponManager.WEAPON_MANAGER.ManualWeaponPrefab);
 						ManualWeaponSecondary.name = "ManualWeaponSecondary";
 						ManualWeaponSecondary.transform.parent = rightHand.transform;
 						ManualWeaponSecondary.transform.localPosition = Vector3.zero;
@@ -540,7 +540,7 @@ namespace ZENVOVIK
 					var legJoint = boneTransform.transform;
 					if (legJoint)
 					{
-						GameObject ManualWeaponLeg = (GameObject)Instantiate(WeaponManager.WEAPON_MANAGER.ManualWeaponPrefab);
+						GameObject ManualWeaponLeg = Instantiate(WeaponManager.WEAPON_MANAGER.ManualWeaponPrefab);
 						ManualWeaponLeg.name = "ManualRightLeg";
 						ManualWeaponLeg.transform.parent = legJoint.transform;
 						ManualWeaponLeg.transform.localPosition = Vector3.zero;
