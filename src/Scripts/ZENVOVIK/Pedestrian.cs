@@ -1302,7 +1302,6 @@ namespace ZENVOVIK
 		{
 			if (MainDefines.FPS_CAMERA && !weAreAI)
 			{
-				var info5 = mainAnimator.GetCurrentAnimatorStateInfo(0);
 				mainAnimator.speed = 0.1f;
 				if (Swimming)
 				{
